@@ -94,8 +94,8 @@ public class EOHHorusExpandView : CustomSymbolBehaviour
 
     public override bool OverrideSymbolAnimation(SlotMachineBase slotMachine, int reelId, int slot, Symbol symbol, ref string animationName)
     {
-        // Default animations are kept until the reels are stopping.
-        if (slotMachine.state < SlotMachineState.ReelsStopping)
+        // Default animations are kept until the Bell state.
+        if (slotMachine.state < SlotMachineState.Bell)
             return true;
 
         if (slot == 3)

@@ -95,7 +95,7 @@ public class LineManager : MonoBehaviour
 
 
         //show all corresponding tags
-        if (SlotMachine.instance.state >= SlotMachineState.CollectingWins)
+        if (SlotMachine.instance.state >= SlotMachineState.WinTune)
             ShowAllTags();
         //show only the corresponding win tag
         else if (match.line.lineId < 10)

@@ -3,7 +3,7 @@ using UnityEngine;
 public static class Persistence
 {
         static public bool lastSpinOnLoad = false;
-        static public void SaveState(bool spinOnLoad)
+        static public void SaveState(bool spinOnLoad = false)
         {
             // Key "hX" being present is what LoadState treats as "a save exists".
             PlayerPrefs.SetInt("hX", UnityEngine.Random.Range(3, 8765));

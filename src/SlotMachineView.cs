@@ -80,9 +80,9 @@ public class SlotMachineView : SlotMachineViewBase
 	public override string GetAnimationName(int reelId, int slot)
 	{
 		Symbol symbol = slotMachine.GetSymbol(reelId, slot, false);
-		// Before SpinningDown the plain name is returned even if the symbol would be null, so
+		// Before CustomAnimation the plain name is returned even if the symbol would be null, so
 		// callers then get a null reference.
-		if (SlotMachine.instance.state < SlotMachineState.SpinningDown)
+		if (SlotMachine.instance.state < SlotMachineState.CustomAnimation)
 			return symbol.name;
 
 		// during missions
@@ -101,7 +101,7 @@ public class SlotMachineView : SlotMachineViewBase
 		}
 
 		// Only visible winning slots animate; the extra hidden slot never gets "Anim".
-		if (SlotMachine.instance.state >= SlotMachineState.FallingDown &&
+		if (SlotMachine.instance.state >= SlotMachineState.WinSteps &&
 			slot < SlotMachine.instance.symbolProvider.visibleSymbolsOnReel &&
 			IsWinning(reelId, slot) && animate)
 		{
