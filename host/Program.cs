@@ -129,6 +129,10 @@ public class Program
 			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
 				text.Append("  " + label.name + ": " + label.text + "\n");
 		text.Append("Reels:\n" + Reels(SlotMachineView.instance));
+		var glows = SlotMachineView.instance.GetComponentsInChildren<Transform>().Where(t => t.name.Contains("Red frame"))
+			.Select(t => t.parent.name.Replace("Reel ", "reel ") + (t.name.StartsWith("Big") ? " whole" : " slot " + t.name.Substring(10)));
+		if (glows.Any())
+			text.Append("Red glow: " + string.Join(", ", glows) + "\n");
 		text.Append("Buttons:");
 		foreach (var button in scene.buttons)
 			if (button.Value.gameObject.activeInHierarchy)
