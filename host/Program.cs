@@ -157,7 +157,7 @@ public class Program
 		{
 			var history = scene.gambleHistory.GetComponentsInChildren<SpriteAnimation>().Where(card => card.name.StartsWith("SmallCard"))
 				.OrderBy(card => card.transform.localPosition.x).Select(card => card.currentFrame == 4 ? "?" : "CDHS"[card.currentFrame].ToString());
-			text.Append("Gamble: card " + scene.bigCard.currentAnimation.name + " | history " + string.Join("", history) + "\n");
+			text.Append("Gamble: card " + (scene.bigCard.currentAnimation == null ? "-" : scene.bigCard.currentAnimation.name) + " | history " + string.Join("", history) + "\n");
 		}
 		if (PayTable.instance.isShown)
 		{

@@ -369,6 +369,7 @@ public class SlotMachine : SlotMachineBase
 	{
 		while (Gamble.instance.gambleInProgress)
 			yield return null;
+		LineManager.instance.ShowCurrentLines();
 		SetIdle();
 	}
 

@@ -47,7 +47,8 @@ public class Session : IDisposable
 	/// </summary>
 	public void SetReels(params int[] middleIndexes)
 	{
-		machine.debugMode = true;
+		if (!machine.debugMode)
+			Do("DebugOff");
 		for (int reelId = 0; reelId < middleIndexes.Length; reelId++)
 			machine.reels[reelId].DebugSetOffset(-(middleIndexes[reelId] + 1));
 	}
