@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public class Program
 {
-	readonly Scene scene;
+	public readonly Scene scene;
 
 	public Program()
 	{
@@ -118,6 +118,14 @@ public class Program
 	}
 
 	/// <summary>
+	/// Page 2 of the pay table is the one nearer to the middle of the screen.
+	/// </summary>
+	bool PageTwo()
+	{
+		return scene.winPlan2.transform.localPosition.magnitude < scene.winPlan1.transform.localPosition.magnitude;
+	}
+
+	/// <summary>
 	/// The screen as text: states, labels, reels, buttons and whatever else shows.
 	/// </summary>
 	public string Screen()
@@ -125,8 +133,9 @@ public class Program
 		var machine = SlotMachine.instance;
 		var text = new StringBuilder();
 		text.Append("UI " + UIManager.instance.UIManagerState + " | machine " + machine.state + (machine.debugMode ? " | debug mode" : "") + "\n");
+		bool pageOne = PayTable.instance.isShown && !PageTwo();
 		foreach (TextLabel label in LabelManager.instance.allLabels)
-			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text))
+			if (label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text) && (pageOne || label.transform.parent != scene.winPlan1.transform))
 				text.Append("  " + label.name + ": " + label.text + "\n");
 		text.Append("Reels:\n" + Reels(SlotMachineView.instance));
 		var glows = SlotMachineView.instance.GetComponentsInChildren<Transform>().Where(t => t.name.Contains("Red frame"))
@@ -161,9 +170,8 @@ public class Program
 		}
 		if (PayTable.instance.isShown)
 		{
-			bool pageTwo = Mathf.Abs(scene.winPlan2.transform.localPosition.x) < Mathf.Abs(scene.winPlan1.transform.localPosition.x) || scene.winPlan1.transform.localPosition.y > 0;
-			text.Append("Pay table page " + (pageTwo ? 2 : 1) + "\n");
-			if (pageTwo)
+			text.Append("Pay table page " + (pageOne ? 1 : 2) + "\n");
+			if (!pageOne)
 			{
 				text.Append("Demo reels:\n" + Reels(WinPlanSlotMachineView.instance));
 				if (scene.demoFeatureView.gameObject.activeInHierarchy)
