@@ -242,7 +242,9 @@ public class SlotMachine : SlotMachineBase
 				LabelManager.OnWinLimit();
 				BackgroundView.instance.ShowWinLimitBanner(totalWin);
 			}
-			else if (!free)
+			else if (free)
+				SetUI(UIManager.UIManagerStates.FeatureWinSteps);
+			else
 			{
 				SetUI(UIManager.UIManagerStates.WinSteps);
 				LabelManager.OnWin();
