@@ -52,12 +52,7 @@ public class BaseGameTests
 			Assert.Equal(UIManager.UIManagerStates.Truncating, game.ui);
 			game.Do("wait 1");
 			Assert.NotEqual(SlotMachineState.Spinning, game.machine.state);
-			for (int reelId = 0; reelId < 5; reelId++)
-			{
-				int target = Mathf.FloorToInt(PlayerPrefs.GetFloat("r" + (78 + reelId * 4)));
-				var provider = game.machine.symbolProvider;
-				Assert.Same(provider.SymbolOnReel(reelId, (30 - target) % 30), game.machine.reels[reelId].GetSymbolInSlot(0));
-			}
+			game.AssertReelsOnSavedStops();
 		}
 	}
 

@@ -66,11 +66,7 @@ public class PersistenceTests
 			Assert.Equal(UIManager.UIManagerStates.Spinning, restored.ui);
 			Assert.Contains("CMeter: 99.90", restored.screen);
 			restored.Do("wait 4");
-			for (int reelId = 0; reelId < 5; reelId++)
-			{
-				int target = Mathf.FloorToInt(PlayerPrefs.GetFloat("r" + (78 + reelId * 4)));
-				Assert.Same(restored.machine.symbolProvider.SymbolOnReel(reelId, (30 - target) % 30), restored.machine.reels[reelId].GetSymbolInSlot(0));
-			}
+			restored.AssertReelsOnSavedStops();
 		}
 	}
 

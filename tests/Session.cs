@@ -53,6 +53,18 @@ public class Session : IDisposable
 			machine.reels[reelId].DebugSetOffset(-(middleIndexes[reelId] + 1));
 	}
 
+	/// <summary>
+	/// Every reel stands exactly on the stop saved when its spin began.
+	/// </summary>
+	public void AssertReelsOnSavedStops()
+	{
+		for (int reelId = 0; reelId < 5; reelId++)
+		{
+			int target = Mathf.FloorToInt(PlayerPrefs.GetFloat("r" + (78 + reelId * 4)));
+			Assert.Same(machine.symbolProvider.SymbolOnReel(reelId, (30 - target) % 30), machine.reels[reelId].GetSymbolInSlot(0));
+		}
+	}
+
 	public string Label(string name)
 	{
 		foreach (TextLabel label in LabelManager.instance.allLabels)
