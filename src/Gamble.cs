@@ -195,6 +195,7 @@ public class Gamble : MonoBehaviour
     public IEnumerator SlideOut(bool dontDeactivateObject = false)
     {
         UIManager.instance.UIManagerState = UIManager.UIManagerStates.GambleExit;
+        canGuess = false;
 
         Sounds.instance.Stop(Sounds.eSounds.GambleLoop);
         Sounds.instance.Play(Sounds.eSounds.GambleStart);

@@ -18,7 +18,8 @@ public class Interruptable
 		while (!interrupted)
 		{
 			yield return null;
-			if (Input.GetMouseButtonDown(0))
+			// On the release, so the touch acts on no button that it enables.
+			if (Input.GetMouseButtonUp(0))
 				interrupted = true;
 		}
 	}

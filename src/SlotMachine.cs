@@ -247,12 +247,14 @@ public class SlotMachine : SlotMachineBase
 			else
 			{
 				SetUI(UIManager.UIManagerStates.WinSteps);
-				LabelManager.OnWin();
+				if (!autoSpin)
+					LabelManager.OnWin();
 			}
 			Sounds.instance.Play(Sounds.eSounds.Win);
 			winCelebration = StartCoroutine(CelebrateWin());
+			// Until the lines loop, or TakeWin has paid the win.
 			if (autoSpin || free)
-				while (state != SlotMachineState.WinLineLoops)
+				while (state != SlotMachineState.WinLineLoops && totalWin > 0)
 					yield return null;
 		}
 
@@ -335,7 +337,8 @@ public class SlotMachine : SlotMachineBase
 	{
 		yield return StartCoroutine(featureGame.Uninitialize());
 		SetUI(UIManager.UIManagerStates.FeatureExit);
-		LabelManager.OnWin();
+		if (!autoSpin)
+			LabelManager.OnWin();
 		Persistence.SaveState(false);
 	}
 
@@ -383,7 +386,10 @@ public class SlotMachine : SlotMachineBase
 	IEnumerator TakeWin()
 	{
 		if (Gamble.instance.gambleInProgress)
+		{
+			LabelManager.ClearMessages();
 			yield return Gamble.instance.StartCoroutine(Gamble.instance.SlideOut());
+		}
 		StopWinCelebration(true);
 		BackgroundView.instance.HideWinLimitBanner();
 		maxWinCelebration = false;

@@ -57,7 +57,24 @@ public class AutoplayTests
 		using (var game = new Session())
 		{
 			game.SetReels(0, 1, 6, 13, 1);
-			game.Do("Auto", "Start", "wait 8");
+			game.Do("Auto", "Start", "wait 2");
+			Assert.Equal(UIManager.UIManagerStates.AutoplayWinSteps, game.ui);
+			Assert.Contains("MessageBigLine: Autoplay", game.screen);
+			Assert.DoesNotContain("gamble", game.screen);
+			game.Do("wait 6");
+			Assert.Equal(99.90f + 1.05f - 0.10f, game.machine.credits, 3);
+		}
+	}
+
+	[Fact]
+	public void TakeWinDuringAnAutoplayWinTakesItOnceAndGoesOn()
+	{
+		using (var game = new Session())
+		{
+			game.SetReels(0, 1, 6, 13, 1);
+			game.Do("Auto", "Start", "wait 2", "TakeWin", "wait 3");
+			Assert.Equal(UIManager.UIManagerStates.AutoplaySpinning, game.ui);
+			Assert.Contains("AutoPlayCounter: 8", game.screen);
 			Assert.Equal(99.90f + 1.05f - 0.10f, game.machine.credits, 3);
 		}
 	}

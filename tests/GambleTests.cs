@@ -14,7 +14,7 @@ public class GambleTests
 		return game;
 	}
 
-	static bool NextIsRed(Session game)
+	internal static bool NextIsRed(Session game)
 	{
 		string card = game.Label("DebugNextCard");
 		Assert.Contains(card, new[] { "club", "diamond", "heart", "spade" });
@@ -89,10 +89,28 @@ public class GambleTests
 		{
 			float win = game.machine.totalWin;
 			float credits = game.machine.credits;
-			game.Do(NextIsRed(game) ? "Red" : "Black", "wait 2", "TakeWin", "wait 3");
+			game.Do(NextIsRed(game) ? "Red" : "Black", "wait 2", "TakeWin", "wait 1");
+			Assert.Equal(UIManager.UIManagerStates.WinTransfer, game.ui);
+			Assert.DoesNotContain("Message1Line", game.screen);
+			game.Do("wait 2");
 			Assert.Equal(UIManager.UIManagerStates.Idle, game.ui);
 			Assert.False(Gamble.instance.gambleInProgress);
 			Assert.Equal(credits + 2 * win, game.machine.credits, 3);
+		}
+	}
+
+	[Fact]
+	public void AKeyWhileTheGambleSlidesInCountsNoGuess()
+	{
+		using (var game = WinAndGamble())
+		{
+			float win = game.machine.totalWin;
+			game.Do("TakeWin", "wait 3", "Start", "wait 3", "GambleBlack", "key B");
+			Assert.Equal(UIManager.UIManagerStates.GambleStart, game.ui);
+			game.Do("wait 1");
+			Assert.Equal(win, game.machine.totalWin);
+			Assert.Contains("Message1Line: Gamble 1 of 5", game.screen);
+			Assert.Contains("Gamble: card Back", game.screen);
 		}
 	}
 }

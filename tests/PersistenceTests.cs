@@ -119,7 +119,8 @@ public class PersistenceTests
 			Assert.Contains("Message1Line: Not enough credits", game.screen);
 			game.Do("wait 3");
 			Assert.Contains("MessageBigLine: Touch to continue", game.screen);
-			game.Do("click 500 -50");
+			// The touch that continues, here on Start, does nothing else.
+			game.Do("Start");
 			Assert.Contains("CMeter: 100.00", game.screen);
 			Assert.Equal(UIManager.UIManagerStates.Idle, game.ui);
 		}
