@@ -85,7 +85,8 @@ public class EOHFeatureGame : MonoBehaviour, IEOHFeatureGame
 
 	public void SaveState()
 	{
-		PlayerPrefs.SetInt("fA", isActive ? 1 : 0);
+		// Also on while its begin banner shows, so a restart starts it.
+		PlayerPrefs.SetInt("fA", isActive || SlotMachine.instance.state == SlotMachineState.FeatureBegin ? 1 : 0);
 		PlayerPrefs.SetInt("fS", currentMorphStage);
 		PlayerPrefs.SetInt("fG", freeGamesPlayed);
 		PlayerPrefs.SetFloat("fW", featureWin);

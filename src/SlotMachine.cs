@@ -236,15 +236,9 @@ public class SlotMachine : SlotMachineBase
 			yield return StartCoroutine(BeginFeature());
 		else if (win > 0)
 		{
-			if (maxWinCelebration)
-			{
-				SetUI(UIManager.UIManagerStates.WinLimit);
-				LabelManager.OnWinLimit();
-				BackgroundView.instance.ShowWinLimitBanner(totalWin);
-			}
-			else if (free)
+			if (free)
 				SetUI(UIManager.UIManagerStates.FeatureWinSteps);
-			else
+			else if (!maxWinCelebration)
 			{
 				SetUI(UIManager.UIManagerStates.WinSteps);
 				if (!autoSpin)
@@ -253,17 +247,13 @@ public class SlotMachine : SlotMachineBase
 			Sounds.instance.Play(Sounds.eSounds.Win);
 			winCelebration = StartCoroutine(CelebrateWin());
 			// Until the lines loop, or TakeWin has paid the win.
-			if (autoSpin || free)
+			if ((autoSpin || free) && !maxWinCelebration)
 				while (state != SlotMachineState.WinLineLoops && totalWin > 0)
 					yield return null;
 		}
 
 		if (maxWinCelebration)
-		{
-			// A touch takes the capped win.
-			yield return StartCoroutine(new Interruptable(false).Block());
-			yield return StartCoroutine(TakeWin());
-		}
+			yield return StartCoroutine(TakeCappedWin());
 		else if (free && featureGame.CheckFeatureEnd())
 			yield return StartCoroutine(EndFeature());
 		else if (free)
@@ -274,6 +264,18 @@ public class SlotMachine : SlotMachineBase
 			SetIdle();
 		}
 		gameRunning = false;
+	}
+
+	/// <summary>
+	/// The win capped at the limit: its message and banner until a touch takes it.
+	/// </summary>
+	IEnumerator TakeCappedWin()
+	{
+		SetUI(UIManager.UIManagerStates.WinLimit);
+		LabelManager.OnWinLimit();
+		BackgroundView.instance.ShowWinLimitBanner(totalWin);
+		yield return StartCoroutine(new Interruptable(false).Block());
+		yield return StartCoroutine(TakeWin());
 	}
 
 	/// <summary>
@@ -321,6 +323,8 @@ public class SlotMachine : SlotMachineBase
 	IEnumerator BeginFeature()
 	{
 		state = SlotMachineState.FeatureBegin;
+		// Saved with the feature on, so a restart during the banner starts it.
+		Persistence.SaveState(false);
 		SetUI(UIManager.UIManagerStates.FeatureTrigger);
 		LabelManager.FeatureGameStartMessage();
 		Sounds.instance.Play(Sounds.eSounds.FeatureStart);
@@ -394,6 +398,7 @@ public class SlotMachine : SlotMachineBase
 		BackgroundView.instance.HideWinLimitBanner();
 		maxWinCelebration = false;
 		SetUI(UIManager.UIManagerStates.WinTransfer);
+		Persistence.SaveState(false);
 		yield return StartCoroutine(WinCounter.instance.Transfer());
 		Persistence.SaveState(false);
 		LabelManager.OnGameOver();
@@ -486,6 +491,7 @@ public class SlotMachine : SlotMachineBase
 		LabelManager.RefreshAutoPlay();
 		if (uiState == UIManager.UIManagerStates.Idle)
 			SetUI(UIManager.UIManagerStates.SetAutoPlay);
+		Persistence.SaveState(false);
 	}
 
 	public void CancelAutoSpin()
@@ -494,6 +500,7 @@ public class SlotMachine : SlotMachineBase
 		LabelManager.RefreshAutoPlay();
 		LabelManager.ClearMessages();
 		SetIdle();
+		Persistence.SaveState(false);
 	}
 
 	/// <summary>
@@ -509,9 +516,14 @@ public class SlotMachine : SlotMachineBase
 	{
 		autoSpin = true;
 		UIManager.instance.OnAutoPlayChanged();
-		while (autoSpinCount > 0 && credits - bet >= -0.005f)
+		// A spin that Persistence.LoadState restores, while the start screen shows, was counted and
+		// paid before the restart.
+		bool restored = Startup.shown;
+		while (restored || autoSpinCount > 0 && credits - bet >= -0.005f)
 		{
-			autoSpinCount--;
+			if (!restored)
+				autoSpinCount--;
+			restored = false;
 			LabelManager.RefreshAutoPlay();
 			yield return StartCoroutine(PlayGame());
 			while (featureGame.isActive)
@@ -574,14 +586,22 @@ public class SlotMachine : SlotMachineBase
 	IEnumerator RestoreGameStep()
 	{
 		yield return null;
+		if (totalWin > 0)
+			WinCounter.instance.CountUp(totalWin);
 		if (gameRunning || Gamble.instance.gambleInProgress)
 			yield break;
-		if (featureGame.isActive)
-			SetUI(UIManager.UIManagerStates.FeatureWinSteps);
+		if (maxWinCelebration)
+			yield return StartCoroutine(TakeCappedWin());
+		else if (featureGame.CheckFeatureEnd())
+		{
+			SetUI(UIManager.UIManagerStates.FeatureBells);
+			yield return StartCoroutine(EndFeature());
+		}
+		else if (featureGame.isActive)
+			SetUI(featureGame.freeGamesPlayed > 0 ? UIManager.UIManagerStates.FeatureWinSteps : UIManager.UIManagerStates.FeatureStart);
 		else if (totalWin > 0)
 		{
-			WinCounter.instance.CountUp(totalWin);
-			SetUI(maxWinCelebration ? UIManager.UIManagerStates.WinLimit : UIManager.UIManagerStates.WinSteps);
+			SetUI(UIManager.UIManagerStates.WinSteps);
 			LabelManager.OnWin();
 		}
 		else

@@ -40,9 +40,10 @@ public class PersistenceTests
 			game.SetReels(0, 1, 6, 13, 1);
 			game.Do("Start", "wait 3", "GambleRed", "wait 1");
 			var restored = Restart(game);
-			restored.Do("wait 1");
+			restored.Do("wait 2");
 			Assert.Equal(UIManager.UIManagerStates.GambleWaiting, restored.ui);
 			Assert.Contains("Message1Line: Gamble 1 of 5", restored.screen);
+			Assert.Contains("WinMeterValue: 1.05", restored.screen);
 
 			var feature = new Session(3);
 			feature.SetReels(7, 8, 9, 2, 0);
@@ -52,7 +53,70 @@ public class PersistenceTests
 			Assert.Contains("Scenery feature", restored.screen);
 			Assert.Contains("Feature stages: Key          Key          Scarab", restored.screen);
 			Assert.Equal(1, restored.machine.featureGame.freeGamesPlayed);
+			restored.Do("wait 2");
+			Assert.Contains("WinMeterValue: " + restored.machine.totalWin.ToStringF2(), restored.screen);
 			feature.Dispose();
+		}
+	}
+
+	[Fact]
+	public void FreeGamesComeBackFromTheirBeginAndEndBanners()
+	{
+		using (var game = new Session())
+		{
+			game.SetReels(7, 8, 9, 2, 0);
+			game.Do("Start", "wait 4");
+			Assert.Contains("feature begin banner", game.screen);
+			var restored = Restart(game);
+			Assert.Equal(UIManager.UIManagerStates.FeatureStart, restored.ui);
+			Assert.Contains("Scenery feature", restored.screen);
+			restored.machine.featureGame.freeGamesPlayed = 9;
+			restored.Do("Start", "wait 20");
+			Assert.Contains("feature end banner", restored.screen);
+			var ended = Restart(restored);
+			Assert.Contains("feature end banner", ended.screen);
+			ended.Do("click 500 -50", "wait 1");
+			Assert.Equal(UIManager.UIManagerStates.FeatureExit, ended.ui);
+			Assert.Contains("Scenery normal", ended.screen);
+		}
+	}
+
+	[Fact]
+	public void AutoplayComesBackAndARestoredAutoSpinIsReplayedOnceUnpaid()
+	{
+		using (var game = new Session())
+		{
+			game.machine.credits = 0.15f;
+			game.Do("Auto");
+			var restored = Restart(game);
+			Assert.Equal(UIManager.UIManagerStates.SetAutoPlay, restored.ui);
+			Assert.Contains("AutoPlayCounter: 10", restored.screen);
+			restored.Do("Start", "wait 0.3");
+			var replayed = Restart(restored);
+			Assert.Equal(UIManager.UIManagerStates.AutoplaySpinning, replayed.ui);
+			Assert.Contains("AutoPlayCounter: 9", replayed.screen);
+			Assert.Contains("CMeter: 0.05", replayed.screen);
+			replayed.Do("wait 4");
+			replayed.AssertReelsOnSavedStops();
+		}
+	}
+
+	[Fact]
+	public void AFinishedGambleComesBackAsTheWinToTake()
+	{
+		using (var game = new Session())
+		{
+			game.SetReels(0, 1, 6, 13, 1);
+			game.Do("Start", "wait 3", "GambleRed", "wait 1");
+			for (int round = 1; round <= 5; round++)
+				game.Do(GambleTests.NextIsRed(game) ? "key R" : "key B", "wait 2");
+			game.Do("wait 1");
+			Assert.Equal(UIManager.UIManagerStates.WinTransfer, game.ui);
+			var restored = Restart(game);
+			restored.Do("wait 2");
+			Assert.False(Gamble.instance.gambleInProgress);
+			Assert.Equal(UIManager.UIManagerStates.WinSteps, restored.ui);
+			Assert.Contains("WinMeterValue: 33.60", restored.screen);
 		}
 	}
 
@@ -88,7 +152,7 @@ public class PersistenceTests
 	}
 
 	[Fact]
-	public void AWinReachingTheLimitIsCappedAndATouchTakesIt()
+	public void AWinReachingTheLimitIsCappedAndATouchTakesItAfterARestart()
 	{
 		using (var game = new Session())
 		{
@@ -102,9 +166,13 @@ public class PersistenceTests
 			Assert.Contains("WinLimitPrize: 10000.00", game.screen);
 			Assert.Contains("FrameLabel 0: Win limit", game.screen);
 			Assert.DoesNotContain(" GambleRed ", game.screen);
-			game.Do("click 500 -50", "wait 3");
-			Assert.Equal(99.9f + 10000, game.machine.credits, 2);
-			Assert.DoesNotContain("win limit banner", game.screen);
+			var restored = Restart(game);
+			Assert.Equal(UIManager.UIManagerStates.WinLimit, restored.ui);
+			Assert.Contains("MessageBigLine: Maximum win reached!", restored.screen);
+			Assert.Contains("win limit banner", restored.screen);
+			restored.Do("click 500 -50", "wait 3");
+			Assert.Equal(99.9f + 10000, restored.machine.credits, 2);
+			Assert.DoesNotContain("win limit banner", restored.screen);
 		}
 	}
 
