@@ -130,8 +130,12 @@ public class SlotMachine : SlotMachineBase
 		}
 		if (gameRunning)
 			return;
-		if (PayTable.instance.isShown)
+		// Over a win that is shown, or the gamble, Start only closes the pay table.
+		if (PayTable.instance.isShown && (totalWin > 0 && !featureGame.isActive || Gamble.instance.gambleInProgress))
+		{
 			PayTable.instance.HidePayTable();
+			return;
+		}
 		if (autoSpinCount > 0 && !autoSpin && !featureGame.isActive)
 			StartCoroutine(AutoPlay());
 		else
@@ -141,6 +145,8 @@ public class SlotMachine : SlotMachineBase
 	IEnumerator PlayGame()
 	{
 		gameRunning = true;
+		if (PayTable.instance.isShown)
+			yield return PayTable.instance.HidePayTable();
 		state = SlotMachineState.Spinning;
 		// Persistence.LoadState tells of a restored spin only after it has called Spin.
 		yield return null;
@@ -198,6 +204,8 @@ public class SlotMachine : SlotMachineBase
 		while (!Array.TrueForAll(reels, reel => reel.finished))
 			yield return null;
 
+		state = SlotMachineState.Bell;
+		SetUI(free ? UIManager.UIManagerStates.FeatureBells : UIManager.UIManagerStates.Bells);
 		winSequenceInProgress = true;
 		foreach (Reel reel in reels)
 		{
@@ -210,9 +218,11 @@ public class SlotMachine : SlotMachineBase
 		if (free)
 		{
 			state = SlotMachineState.FeatureCustom;
+			SetUI(UIManager.UIManagerStates.FeatureSpecial);
 			view.automaticSymbolRefreshDisabled = true;
 			yield return StartCoroutine(featureGame.FeatureWinSequence());
 			view.automaticSymbolRefreshDisabled = false;
+			SetUI(UIManager.UIManagerStates.FeatureBells);
 		}
 
 		for (int lineId = 0; lineId <= 10; lineId++)
@@ -225,20 +235,15 @@ public class SlotMachine : SlotMachineBase
 		totalWin += win;
 		if (free)
 			featureGame.featureWin += win;
-		if (totalWin >= Constants.winLimit)
-		{
-			totalWin = Constants.winLimit;
-			maxWinCelebration = true;
-		}
+		CapTotalWin();
 		Persistence.SaveState(false);
 
 		if (!free && scatterCount >= 3)
 			yield return StartCoroutine(BeginFeature());
 		else if (win > 0)
 		{
-			if (free)
-				SetUI(UIManager.UIManagerStates.FeatureWinSteps);
-			else if (!maxWinCelebration)
+			// Free games stay in FeatureBells until the win is counted.
+			if (!free && !maxWinCelebration)
 			{
 				SetUI(UIManager.UIManagerStates.WinSteps);
 				if (!autoSpin)
@@ -260,7 +265,10 @@ public class SlotMachine : SlotMachineBase
 			SetUI(UIManager.UIManagerStates.FeatureWinSteps);
 		else if (win <= 0 && !featureGame.isActive)
 		{
+			winSequenceInProgress = false;
 			LabelManager.OnGameOver();
+			if (PayTable.instance.isShown)
+				yield return PayTable.instance.HidePayTable();
 			SetIdle();
 		}
 		gameRunning = false;
@@ -275,7 +283,20 @@ public class SlotMachine : SlotMachineBase
 		LabelManager.OnWinLimit();
 		BackgroundView.instance.ShowWinLimitBanner(totalWin);
 		yield return StartCoroutine(new Interruptable(false).Block());
+		if (featureGame.isActive)
+			yield return StartCoroutine(featureGame.Uninitialize(true));
 		yield return StartCoroutine(TakeWin());
+	}
+
+	/// <summary>
+	/// Caps the total win at the win limit, which it then celebrates.
+	/// </summary>
+	void CapTotalWin()
+	{
+		if (totalWin < Constants.winLimit)
+			return;
+		totalWin = Constants.winLimit;
+		maxWinCelebration = true;
 	}
 
 	/// <summary>
@@ -352,10 +373,22 @@ public class SlotMachine : SlotMachineBase
 		Gamble.instance.StartGamble();
 	}
 
+	/// <summary>
+	/// A gamble win; one that reaches the win limit ends the gamble, and a touch takes it.
+	/// </summary>
 	public void DoubleTotalWin()
 	{
 		totalWin *= 2;
+		CapTotalWin();
 		WinCounter.instance.CountUp(totalWin);
+		if (maxWinCelebration)
+			StartCoroutine(EndGambleAtWinLimit());
+	}
+
+	IEnumerator EndGambleAtWinLimit()
+	{
+		yield return Gamble.instance.StartCoroutine(Gamble.instance.SlideOut());
+		yield return StartCoroutine(TakeCappedWin());
 	}
 
 	public void ResetTotalWin()
@@ -402,6 +435,9 @@ public class SlotMachine : SlotMachineBase
 		yield return StartCoroutine(WinCounter.instance.Transfer());
 		Persistence.SaveState(false);
 		LabelManager.OnGameOver();
+		// The pay table puts Start back as it found it, so it closes before Start changes.
+		if (PayTable.instance.isShown)
+			yield return PayTable.instance.HidePayTable();
 		SetIdle();
 	}
 
@@ -473,6 +509,7 @@ public class SlotMachine : SlotMachineBase
 	void OnBetChanged()
 	{
 		UpdateMeters();
+		WinPlan1.instance.UpdatePrices();
 		LineManager.instance.ShowCurrentLines();
 		LabelManager.ClearMessages();
 		SetIdle();

@@ -72,7 +72,7 @@ public class AutoplayTests
 		using (var game = new Session())
 		{
 			game.SetReels(0, 1, 6, 13, 1);
-			game.Do("Auto", "Start", "wait 2", "TakeWin", "wait 3");
+			game.Do("Auto", "Start", "wait 2", "TakeWin", "wait 2");
 			Assert.Equal(UIManager.UIManagerStates.AutoplaySpinning, game.ui);
 			Assert.Contains("AutoPlayCounter: 8", game.screen);
 			Assert.Equal(99.90f + 1.05f - 0.10f, game.machine.credits, 3);

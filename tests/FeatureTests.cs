@@ -22,7 +22,10 @@ public class FeatureTests
 		using (var game = new Session())
 		{
 			game.SetReels(0, 1, 2, 3, 5);
-			game.Do("Start", "wait 3");
+			for (game.Do("Start"); game.machine.state == SlotMachineState.Spinning;)
+				EngineLoop.Frame();
+			Assert.Equal(UIManager.UIManagerStates.Bells, game.ui);
+			game.Do("wait 3");
 			Assert.Contains("Horus1", game.screen);
 			Assert.Same(EOHSymbol.horus, game.machine.winSymbols[2, 1]);
 			Assert.Same(EOHSymbol.horus, game.machine.winSymbols[2, 2]);
@@ -93,7 +96,13 @@ public class FeatureTests
 	{
 		using (var game = FreeGames())
 		{
-			game.Do("Start", "wait 10");
+			for (game.Do("Start"); game.machine.state != SlotMachineState.FeatureCustom;)
+				EngineLoop.Frame();
+			Assert.Equal(UIManager.UIManagerStates.FeatureSpecial, game.ui);
+			while (game.machine.state == SlotMachineState.FeatureCustom)
+				EngineLoop.Frame();
+			Assert.Equal(UIManager.UIManagerStates.FeatureBells, game.ui);
+			game.Do("wait 10");
 			Assert.Equal(1, game.machine.featureGame.currentMorphStage);
 			Assert.Contains("Feature stages: Key          Key          Scarab", game.screen);
 			Assert.Contains("Sounds: ReelStop ReelStop ReelStop ReelStop ReelStop HorusMorph SymbolMorph1", game.screen);
@@ -127,6 +136,22 @@ public class FeatureTests
 				Assert.Same(EOHSymbol.horus, wild);
 				game.Do("Start", "wait 20");
 			}
+		}
+	}
+
+	[Fact]
+	public void AFreeGameReachingTheLimitEndsTheFeatureAsItIsTaken()
+	{
+		using (var game = FreeGames())
+		{
+			game.machine.totalWin = 9999.9f;
+			game.Do("Start", "wait 20");
+			Assert.Equal(UIManager.UIManagerStates.WinLimit, game.ui);
+			game.Do("click 500 -50", "wait 3");
+			Assert.Equal(UIManager.UIManagerStates.Idle, game.ui);
+			Assert.Contains("Scenery normal", game.screen);
+			Assert.DoesNotContain("Feature stages", game.screen);
+			Assert.False(game.machine.featureGame.isActive);
 		}
 	}
 

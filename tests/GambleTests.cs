@@ -100,6 +100,24 @@ public class GambleTests
 	}
 
 	[Fact]
+	public void ADoubledWinReachingTheLimitEndsTheGambleCapped()
+	{
+		using (var game = WinAndGamble())
+		{
+			game.machine.totalWin = 6000;
+			game.Do(NextIsRed(game) ? "Red" : "Black", "wait 3");
+			Assert.Equal(Constants.winLimit, game.machine.totalWin);
+			Assert.False(Gamble.instance.gambleInProgress);
+			Assert.Equal(UIManager.UIManagerStates.WinLimit, game.ui);
+			Assert.Contains("MessageBigLine: Maximum win reached!", game.screen);
+			Assert.Contains("win limit banner", game.screen);
+			float credits = game.machine.credits;
+			game.Do("click 500 -50", "wait 3");
+			Assert.Equal(credits + Constants.winLimit, game.machine.credits, 2);
+		}
+	}
+
+	[Fact]
 	public void AKeyWhileTheGambleSlidesInCountsNoGuess()
 	{
 		using (var game = WinAndGamble())

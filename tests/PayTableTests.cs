@@ -21,7 +21,7 @@ public class PayTableTests
 			Assert.Contains("Scatter_3: 0.40", game.screen);
 			game.Do("wait 5");
 			Assert.False(PayTable.instance.swipeAssist.activeSelf);
-			game.Do("drag 500 -400 500 -200", "wait 1", "ChangeBet", "Info", "wait 1");
+			game.Do("ChangeBet");
 			Assert.Contains("AKQJ_5: 5.00", game.screen);
 		}
 	}
@@ -41,6 +41,26 @@ public class PayTableTests
 			Assert.Equal(SlotMachineState.Normal, WinPlanSlotMachine.instance.state);
 			game.Do("drag 600 -300 200 -300", "wait 1");
 			Assert.Contains("Pay table page 2", game.screen);
+		}
+	}
+
+	[Fact]
+	public void StartAndTakeWinCloseThePayTableAndLeaveTheButtonsOfTheirState()
+	{
+		using (var game = new Session())
+		{
+			game.SetReels(0, 1, 6, 13, 1);
+			game.Do("Start", "wait 3", "Info", "wait 1", "Start", "wait 1");
+			Assert.DoesNotContain("Pay table", game.screen);
+			Assert.Equal(UIManager.UIManagerStates.WinSteps, game.ui);
+			Assert.Contains("CMeter: 99.90", game.screen);
+			game.Do("Info", "wait 1", "TakeWin", "wait 3");
+			Assert.DoesNotContain("Pay table", game.screen);
+			Assert.Equal(UIManager.UIManagerStates.Idle, game.ui);
+			Assert.Contains(" Start ", game.screen);
+			game.Do("Info", "wait 1", "Start", "wait 0.5");
+			Assert.Equal(UIManager.UIManagerStates.Spinning, game.ui);
+			Assert.DoesNotContain(" Start ", game.screen);
 		}
 	}
 

@@ -202,12 +202,16 @@ public class PersistenceTests
 			game.Do("DebugOff");
 			Assert.True(game.machine.debugMode);
 			Assert.Contains(" DebugOn", game.screen);
+			game.SetReels(0, 5, 12, 8, 20);
 			Symbol oldMiddle = game.machine.reels[0].GetSymbolInSlot(1);
 			game.Do("click 140 -200");
 			Assert.Same(oldMiddle, game.machine.reels[0].GetSymbolInSlot(2));
 			Symbol middle = game.machine.reels[0].GetSymbolInSlot(1);
 			game.Do("Start", "wait 4");
 			Assert.Same(middle, game.machine.reels[0].GetSymbolInSlot(1));
+			// After a game without a win the reels show what a click sets.
+			game.Do("click 140 -200");
+			Assert.Same(game.machine.reels[0].GetSymbolInSlot(1), game.machine.GetSymbol(0, 1));
 			game.Do("DebugOn");
 			Assert.False(game.machine.debugMode);
 		}
