@@ -7,20 +7,4 @@ namespace UnityEngine
 	public sealed class HideInInspector : Attribute
 	{
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
-	}
-
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type requiredType;
-
-		public RequireComponent(Type requiredComponent)
-		{
-			requiredType = requiredComponent;
-		}
-	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: RGBA colour with components from 0 to 1.
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Color
@@ -18,18 +16,6 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b) : this(r, g, b, 1f)
-		{
-		}
-
 		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
-		public static Color red => new Color(1f, 0f, 0f, 1f);
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-		}
 	}
 }

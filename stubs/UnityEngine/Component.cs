@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: Component (a part of a GameObject) and Behaviour (one that can be disabled).
-using System;
+// Stand-in for the Unity engine: Component (a part of a GameObject) and Behaviour.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +9,6 @@ namespace UnityEngine
 		internal int seq;
 		internal bool isAwake;
 		internal bool hasStarted;
-		internal bool isLive;
 		internal EngineLoop.Messages messages;
 
 		public GameObject gameObject
@@ -21,12 +19,6 @@ namespace UnityEngine
 		public Transform transform
 		{
 			get { return go?.transform; }
-		}
-
-		public string tag
-		{
-			get { return go.tag; }
-			set { go.tag = value; }
 		}
 
 		internal override string GetName()
@@ -47,24 +39,9 @@ namespace UnityEngine
 			return go.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return go.GetComponent(type);
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			return go.GetComponentInChildren<T>(includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return go.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		internal virtual bool EnabledForLoop
-		{
-			get { return true; }
 		}
 
 		internal virtual void CopyFrom(Component source, Dictionary<Object, Object> map)
@@ -74,12 +51,6 @@ namespace UnityEngine
 
 		internal override void DestroyNow()
 		{
-			if (this is Transform)
-			{
-				Debug.LogError("Destroying a Transform is not allowed; destroy its GameObject instead.");
-				return;
-			}
-			EngineLoop.SetLive(this, false);
 			destroyed = true;
 			go?.components.Remove(this);
 			EngineLoop.dirty = true;
@@ -89,29 +60,5 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		internal bool enabledField = true;
-
-		public bool enabled
-		{
-			get { return enabledField; }
-			set
-			{
-				if (enabledField == value)
-					return;
-				enabledField = value;
-				EngineLoop.SyncLive(this);
-			}
-		}
-
-		internal override bool EnabledForLoop
-		{
-			get { return enabledField; }
-		}
-
-		internal override void CopyFrom(Component source, Dictionary<Object, Object> map)
-		{
-			base.CopyFrom(source, map);
-			enabledField = ((Behaviour)source).enabledField;
-		}
 	}
 }

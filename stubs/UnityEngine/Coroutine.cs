@@ -35,10 +35,5 @@ namespace UnityEngine
 		internal Coroutine()
 		{
 		}
-
-		internal bool isDone
-		{
-			get { return done; }
-		}
 	}
 }

@@ -16,8 +16,6 @@ namespace UnityEngine
 			internal MethodInfo start;
 			internal MethodInfo update;
 			internal MethodInfo fixedUpdate;
-			internal MethodInfo onEnable;
-			internal MethodInfo onDisable;
 		}
 
 		internal static int deferDepth;
@@ -179,7 +177,7 @@ namespace UnityEngine
 
 		static bool IsLive(Component c)
 		{
-			return !c.destroyed && c.isAwake && c.EnabledForLoop && c.go.activeInHierarchy;
+			return !c.destroyed && c.isAwake && c.go.activeInHierarchy;
 		}
 
 		internal static void AwakeNow(Component c)
@@ -192,7 +190,6 @@ namespace UnityEngine
 		{
 			c.isAwake = true;
 			Send(c, c.messages.awake);
-			SyncLive(c);
 		}
 
 		internal static void Activate(GameObject root)
@@ -210,30 +207,7 @@ namespace UnityEngine
 					continue;
 				if (!c.isAwake)
 					AwakeOne(c);
-				else
-					SyncLive(c);
 			}
-		}
-
-		internal static void Deactivate(GameObject root)
-		{
-			foreach (GameObject g in root.Subtree())
-				foreach (Component c in g.components.ToArray())
-					SyncLive(c);
-			StopOrphanedCoroutines();
-		}
-
-		internal static void SyncLive(Component c)
-		{
-			SetLive(c, c.isAwake && !c.destroyed && c.EnabledForLoop && c.go is not null && c.go.activeInHierarchy);
-		}
-
-		internal static void SetLive(Component c, bool live)
-		{
-			if (c is not Behaviour || c.isLive == live)
-				return;
-			c.isLive = live;
-			Send(c, live ? c.messages.onEnable : c.messages.onDisable);
 		}
 
 		static void Send(Component c, MethodInfo method)
@@ -262,8 +236,6 @@ namespace UnityEngine
 				start = FindMessage(type, "Start"),
 				update = FindMessage(type, "Update"),
 				fixedUpdate = FindMessage(type, "FixedUpdate"),
-				onEnable = FindMessage(type, "OnEnable"),
-				onDisable = FindMessage(type, "OnDisable"),
 			};
 			messageCache[type] = m;
 			return m;

@@ -10,10 +10,6 @@ namespace UnityEngine
 		internal bool activeSelfField = true;
 		readonly Transform ownTransform;
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name)
 		{
 			objectName = name;
@@ -30,8 +26,6 @@ namespace UnityEngine
 		}
 
 		public int layer { get; set; }
-
-		public string tag { get; set; } = "Untagged";
 
 		public bool activeSelf
 		{
@@ -60,7 +54,7 @@ namespace UnityEngine
 			if (value)
 				EngineLoop.Activate(this);
 			else
-				EngineLoop.Deactivate(this);
+				EngineLoop.StopOrphanedCoroutines();
 		}
 
 		public void SetActiveRecursively(bool state)
@@ -70,7 +64,7 @@ namespace UnityEngine
 			if (state)
 				EngineLoop.Activate(this);
 			else
-				EngineLoop.Deactivate(this);
+				EngineLoop.StopOrphanedCoroutines();
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -80,14 +74,6 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			if (componentType == typeof(Transform))
-			{
-				Debug.LogError("A GameObject has exactly one Transform.");
-				return null;
-			}
-			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				if (require.requiredType != null && GetComponent(require.requiredType) is null)
-					AddComponent(require.requiredType);
 			Component component = (Component)Activator.CreateInstance(componentType, true);
 			Attach(component);
 			EngineLoop.AwakeNow(component);
@@ -106,27 +92,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (!c.destroyed && c is T match)
 					return match;
-			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (!c.destroyed && type.IsInstanceOfType(c))
-					return c;
-			return null;
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			foreach (GameObject g in Subtree())
-			{
-				if (!includeInactive && !g.activeInHierarchy)
-					continue;
-				T found = g.GetComponent<T>();
-				if (found != null)
-					return found;
-			}
 			return default(T);
 		}
 
@@ -161,9 +126,6 @@ namespace UnityEngine
 		internal override void DestroyNow()
 		{
 			List<GameObject> tree = Subtree();
-			foreach (GameObject g in tree)
-				foreach (Component c in g.components.ToArray())
-					EngineLoop.SetLive(c, false);
 			foreach (GameObject g in tree)
 			{
 				g.destroyed = true;

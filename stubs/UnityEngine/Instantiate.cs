@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Object.Instantiate's deep copy of an object tree, references remapped.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -14,13 +13,10 @@ namespace UnityEngine
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			if (original is GameObject gameObject)
 				return CloneTree(gameObject, NewMap());
-			if (original is Component component)
-			{
-				Dictionary<Object, Object> map = NewMap();
-				CloneTree(component.gameObject, map);
-				return map[component];
-			}
-			return original.CloneAsset();
+			Component component = (Component)original;
+			Dictionary<Object, Object> map = NewMap();
+			CloneTree(component.gameObject, map);
+			return map[component];
 		}
 
 		static Dictionary<Object, Object> NewMap()
@@ -52,7 +48,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.objectName);
 			copy.layer = source.layer;
-			copy.tag = source.tag;
 			copy.activeSelfField = source.activeSelfField;
 			map[source] = copy;
 			map[source.transform] = copy.transform;
@@ -77,14 +72,12 @@ namespace UnityEngine
 		internal static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
 			Assembly engine = typeof(Object).Assembly;
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly;
 			for (Type type = from.GetType(); type != null && type.Assembly != engine; type = type.BaseType)
 			{
 				foreach (FieldInfo field in type.GetFields(flags))
 				{
 					if (field.IsInitOnly || field.IsDefined(typeof(NonSerializedAttribute), false))
-						continue;
-					if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), false))
 						continue;
 					field.SetValue(to, Remap(field.GetValue(from), map));
 				}
@@ -103,13 +96,6 @@ namespace UnityEngine
 						if (arrayCopy.GetValue(i) is Object element)
 							arrayCopy.SetValue(Remap(element, map), i);
 				return arrayCopy;
-			}
-			if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
-			{
-				IList listCopy = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object item in (IList)value)
-					listCopy.Add(item is Object element ? Remap(element, map) : item);
-				return listCopy;
 			}
 			return value;
 		}

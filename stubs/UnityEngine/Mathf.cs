@@ -8,23 +8,12 @@ namespace UnityEngine
 		public const float Infinity = float.PositiveInfinity;
 		public const float PI = (float)Math.PI;
 		public const float Rad2Deg = 360f / (PI * 2f);
-		public const float Deg2Rad = PI * 2f / 360f;
 
 		public static float Floor(float f) => (float)Math.Floor(f);
 
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 
-		public static float Ceil(float f) => (float)Math.Ceiling(f);
-
-		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-
-		public static float Round(float f) => (float)Math.Round(f);
-
-		public static int RoundToInt(float f) => (int)Math.Round(f);
-
 		public static float Abs(float f) => Math.Abs(f);
-
-		public static int Abs(int value) => Math.Abs(value);
 
 		public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
@@ -34,24 +23,8 @@ namespace UnityEngine
 
 		public static float Min(float a, float b) => a < b ? a : b;
 
-		public static int Min(int a, int b) => a < b ? a : b;
-
 		public static float Max(float a, float b) => a > b ? a : b;
 
-		public static int Max(int a, int b) => a > b ? a : b;
-
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-
-		public static float Sin(float f) => (float)Math.Sin(f);
-
-		public static float Cos(float f) => (float)Math.Cos(f);
-
-		public static float Sqrt(float f) => (float)Math.Sqrt(f);
-
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-
-		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
-
-		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 	}
 }

@@ -20,10 +20,5 @@ namespace UnityEngine
 		{
 			EngineLoop.StopCoroutinesOf(this);
 		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: the base of every engine object, null-equal once destroyed ("fake null").
-using System;
-
 namespace UnityEngine
 {
 	public class Object
@@ -38,11 +36,6 @@ namespace UnityEngine
 			return !(x == y);
 		}
 
-		public static implicit operator bool(Object exists)
-		{
-			return !IsNull(exists);
-		}
-
 		public override bool Equals(object other)
 		{
 			return ReferenceEquals(this, other);
@@ -63,11 +56,6 @@ namespace UnityEngine
 			return o is null || o.destroyed;
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Clone(original);
@@ -83,13 +71,6 @@ namespace UnityEngine
 		internal virtual void DestroyNow()
 		{
 			destroyed = true;
-		}
-
-		internal virtual Object CloneAsset()
-		{
-			Object copy = (Object)MemberwiseClone();
-			copy.destroyed = false;
-			return copy;
 		}
 	}
 }

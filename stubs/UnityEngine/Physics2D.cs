@@ -11,13 +11,13 @@ namespace UnityEngine
 			List<Component> all = EngineLoop.all;
 			for (int i = all.Count - 1; i >= 0; i--)
 			{
-				if (all[i] is not Collider2D collider || collider.destroyed || !collider.enabledField)
+				if (all[i] is not Collider2D collider || collider.destroyed)
 					continue;
 				GameObject g = collider.go;
 				if ((layerMask & (1 << g.layer)) == 0 || !g.activeInHierarchy)
 					continue;
 				if (collider.OverlapPoint(origin))
-					return new RaycastHit2D { collider = collider, point = origin };
+					return new RaycastHit2D { collider = collider };
 			}
 			return new RaycastHit2D();
 		}
@@ -26,13 +26,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-
-		public Vector2 point { get; internal set; }
-
-		public Transform transform
-		{
-			get { return collider is null ? null : collider.transform; }
-		}
 	}
 
 	public class Collider2D : Behaviour

@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		const string IntType = "int";
 		const string FloatType = "float";
-		const string StringType = "string";
 
 		static string path = "PlayerPrefs.txt";
 		static Dictionary<string, (string type, string value)> entries;
@@ -62,18 +61,6 @@ namespace UnityEngine
 			return defaultValue;
 		}
 
-		public static void SetString(string key, string value)
-		{
-			Entries[key] = (StringType, value ?? "");
-		}
-
-		public static string GetString(string key, string defaultValue = "")
-		{
-			if (Entries.TryGetValue(key, out (string type, string value) entry) && entry.type == StringType)
-				return entry.value;
-			return defaultValue;
-		}
-
 		public static bool HasKey(string key)
 		{
 			return Entries.ContainsKey(key);
@@ -82,11 +69,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key)
 		{
 			Entries.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Entries.Clear();
 		}
 
 		public static void Save()

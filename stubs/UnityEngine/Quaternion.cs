@@ -32,38 +32,6 @@ namespace UnityEngine
 			return new Quaternion(ax * s, ay * s, az * s, (float)Math.Cos(half));
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				double m12 = 2.0 * (y * z - w * x);
-				double ex, ey, ez;
-				if (Math.Abs(m12) < 0.999999)
-				{
-					ex = Math.Asin(-m12);
-					ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
-					ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
-				}
-				else
-				{
-					ex = m12 < 0 ? Math.PI / 2 : -Math.PI / 2;
-					ey = Math.Atan2(-2.0 * (x * z - w * y), 1.0 - 2.0 * (y * y + z * z));
-					ez = 0;
-				}
-				return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
-			}
-		}
-
-		static float Degrees(double radians)
-		{
-			double d = radians * 180.0 / Math.PI % 360.0;
-			if (d < 0)
-				d += 360.0;
-			if (d >= 359.9999)
-				d = 0;
-			return (float)d;
-		}
-
 		public static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);

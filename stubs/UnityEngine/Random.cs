@@ -14,19 +14,7 @@ namespace UnityEngine
 		{
 			if (min == max)
 				return min;
-			if (min > max)
-				return generator.Next(max + 1, min + 1);
 			return generator.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (max - min) * value;
-		}
-
-		public static float value
-		{
-			get { return generator.Next(0, 16777217) / 16777216f; }
 		}
 	}
 }

@@ -10,29 +10,19 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return ownMaterial; }
-			set { ownMaterial = value; }
-		}
-
-		public Material sharedMaterial
-		{
-			get { return ownMaterial; }
-			set { ownMaterial = value; }
 		}
 
 		public string sortingLayerName { get; set; } = "Default";
 
 		public int sortingOrder { get; set; }
 
-		public bool enabled { get; set; } = true;
-
 		internal override void CopyFrom(Component source, Dictionary<Object, Object> map)
 		{
 			base.CopyFrom(source, map);
 			Renderer from = (Renderer)source;
-			ownMaterial = from.ownMaterial is null ? null : new Material(from.ownMaterial);
+			ownMaterial = new Material(from.ownMaterial);
 			sortingLayerName = from.sortingLayerName;
 			sortingOrder = from.sortingOrder;
-			enabled = from.enabled;
 		}
 	}
 
@@ -53,8 +43,6 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-
 		internal Material()
 		{
 			objectName = "Default-Material";
@@ -64,25 +52,12 @@ namespace UnityEngine
 		{
 			objectName = source.objectName;
 			color = source.color;
-			foreach (KeyValuePair<string, float> entry in source.floats)
-				floats[entry.Key] = entry.Value;
 		}
 
 		public Color color { get; set; } = Color.white;
 
 		public void SetFloat(string name, float value)
 		{
-			floats[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			return floats.TryGetValue(name, out float value) ? value : 0f;
-		}
-
-		internal override Object CloneAsset()
-		{
-			return new Material(this);
 		}
 	}
 

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		static readonly string[] textExtensions = { ".txt", ".json", ".csv" };
+		static readonly string[] textExtensions = { ".txt" };
 
 		public static T Load<T>(string path) where T : Object
 		{

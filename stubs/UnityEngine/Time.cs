@@ -12,15 +12,5 @@ namespace UnityEngine
 		{
 			get { return (float)EngineLoop.FrameLength; }
 		}
-
-		public static float fixedDeltaTime
-		{
-			get { return (float)EngineLoop.FrameLength; }
-		}
-
-		public static int frameCount
-		{
-			get { return EngineLoop.frameCount; }
-		}
 	}
 }

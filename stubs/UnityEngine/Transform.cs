@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform; setting parent keeps LOCAL position/scale/rotation, and position math ignores rotation.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentField;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -15,40 +14,20 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parentField; }
-			set { SetParent(value, false); }
-		}
-
-		public void SetParent(Transform parent, bool worldPositionStays = false)
-		{
-			if (ReferenceEquals(parent, parentField))
-				return;
-			for (Transform t = parent; t is not null; t = t.parentField)
+			set
 			{
-				if (ReferenceEquals(t, this))
-				{
-					Debug.LogError("Cannot make " + name + " a child of its own descendant.");
+				if (ReferenceEquals(value, parentField))
 					return;
-				}
+				bool wasActive = go.activeInHierarchy;
+				parentField?.children.Remove(this);
+				parentField = value;
+				value?.children.Add(this);
+				bool isActive = go.activeInHierarchy;
+				if (wasActive && !isActive)
+					EngineLoop.StopOrphanedCoroutines();
+				else if (!wasActive && isActive)
+					EngineLoop.Activate(go);
 			}
-			Vector3 worldPosition = position;
-			Vector3 worldScale = lossyScale;
-			Quaternion worldRotation = rotation;
-			bool wasActive = go.activeInHierarchy;
-			parentField?.children.Remove(this);
-			parentField = parent;
-			parent?.children.Add(this);
-			if (worldPositionStays)
-			{
-				Vector3 parentScale = parent is null ? Vector3.one : parent.lossyScale;
-				localScaleField = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y), Divide(worldScale.z, parentScale.z));
-				position = worldPosition;
-				rotation = worldRotation;
-			}
-			bool isActive = go.activeInHierarchy;
-			if (wasActive && !isActive)
-				EngineLoop.Deactivate(go);
-			else if (!wasActive && isActive)
-				EngineLoop.Activate(go);
 		}
 
 		internal void AttachTo(Transform parent)
@@ -66,7 +45,6 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return parentField is null ? localPositionField : parentField.TransformPoint(localPositionField); }
-			set { localPositionField = parentField is null ? value : parentField.InverseTransformPoint(value); }
 		}
 
 		public Vector3 localScale
@@ -84,12 +62,6 @@ namespace UnityEngine
 					scale.Scale(t.localScaleField);
 				return scale;
 			}
-		}
-
-		public Quaternion localRotation
-		{
-			get { return localRotationField; }
-			set { localRotationField = value; }
 		}
 
 		public Quaternion rotation
@@ -116,42 +88,6 @@ namespace UnityEngine
 		static float Divide(float value, float by)
 		{
 			return by == 0f ? 0f : value / by;
-		}
-
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
-		public Transform Find(string name)
-		{
-			Transform current = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform child in current.children)
-				{
-					if (child.go.objectName == part)
-					{
-						next = child;
-						break;
-					}
-				}
-				if (next is null)
-					return null;
-				current = next;
-			}
-			return current;
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 
 		internal override void CopyFrom(Component source, Dictionary<Object, Object> map)

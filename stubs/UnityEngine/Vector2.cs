@@ -1,10 +1,7 @@
-// Stand-in for the Unity engine: 2D vector (== is approximate, as in Unity).
-using System;
-using System.Globalization;
-
+// Stand-in for the Unity engine: 2D vector.
 namespace UnityEngine
 {
-	public struct Vector2 : IEquatable<Vector2>
+	public struct Vector2
 	{
 		public float x;
 		public float y;
@@ -16,53 +13,10 @@ namespace UnityEngine
 		}
 
 		public static Vector2 zero => new Vector2(0f, 0f);
-		public static Vector2 one => new Vector2(1f, 1f);
-		public static Vector2 up => new Vector2(0f, 1f);
-		public static Vector2 right => new Vector2(1f, 0f);
-
-		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-
-		public Vector2 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
-
-		public void Scale(Vector2 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-		}
-
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-		public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-		public static bool operator ==(Vector2 a, Vector2 b)
-		{
-			Vector2 d = a - b;
-			return d.x * d.x + d.y * d.y < 1e-10f;
-		}
-
-		public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
 
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-
-		public bool Equals(Vector2 other) => x.Equals(other.x) && y.Equals(other.y);
-		public override bool Equals(object other) => other is Vector2 v && Equals(v);
-		public override int GetHashCode() => HashCode.Combine(x, y);
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 }

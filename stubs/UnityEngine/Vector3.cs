@@ -1,10 +1,9 @@
-// Stand-in for the Unity engine: 3D vector (== is approximate, as in Unity).
+// Stand-in for the Unity engine: 3D vector.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-	public struct Vector3 : IEquatable<Vector3>
+	public struct Vector3
 	{
 		public float x;
 		public float y;
@@ -26,19 +25,8 @@ namespace UnityEngine
 
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
-		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 right => new Vector3(1f, 0f, 0f);
 
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-
-		public Vector3 normalized
-		{
-			get
-			{
-				float m = magnitude;
-				return m > 1e-5f ? this / m : zero;
-			}
-		}
 
 		public void Scale(Vector3 scale)
 		{
@@ -47,30 +35,8 @@ namespace UnityEngine
 			z *= scale.z;
 		}
 
-		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-
-		public static bool operator ==(Vector3 a, Vector3 b)
-		{
-			Vector3 d = a - b;
-			return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f;
-		}
-
-		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
-		public bool Equals(Vector3 other) => x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z);
-		public override bool Equals(object other) => other is Vector3 v && Equals(v);
-		public override int GetHashCode() => HashCode.Combine(x, y, z);
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
 	}
 }
