@@ -35,12 +35,18 @@ public abstract class SlotMachineBase : MonoBehaviour
 
 	public bool GlobalIsWinning(int reelId, int slot)
 	{
-		return matches.Exists(match => match.IsWinning(reelId, slot));
+		foreach (Match match in matches)
+			if (match.IsWinning(reelId, slot))
+				return true;
+		return false;
 	}
 
 	public bool GlobalIsRed(int reelId, int slot)
 	{
-		return matches.Exists(match => match.IsRed(reelId, slot));
+		foreach (Match match in matches)
+			if (match.IsRed(reelId, slot))
+				return true;
+		return false;
 	}
 
 	public abstract Symbol GetSymbol(int reelId, int slot, bool ignoreWinSymbols = false);

@@ -10,12 +10,15 @@ public class SpriteAnimationManager : MonoBehaviour
 	public SpriteAnimation currentAnimation { get; private set; }
 
 	/// <summary>
-	/// Plays the animation with that name. Asking again for the current one leaves it running.
+	/// Plays the animation with that name. Asking again for the current one leaves it running and only takes the new loop flag.
 	/// </summary>
 	public void Play(string animationName, bool loop = false)
 	{
 		if (currentAnimation != null && currentAnimation.name == animationName)
+		{
+			currentAnimation.loop = loop;
 			return;
+		}
 
 		SpriteAnimation next = null;
 		foreach (SpriteAnimation animation in animations)
