@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -201,7 +200,7 @@ public class SlotMachine : SlotMachineBase
 		}
 		Sounds.instance.Play(Sounds.eSounds.ReelSpin, true);
 		SetUI(free ? UIManager.UIManagerStates.FeatureSpinning : UIManager.UIManagerStates.Spinning);
-		while (!Array.TrueForAll(reels, reel => reel.finished))
+		while (!ReelsFinished())
 			yield return null;
 
 		state = SlotMachineState.Bell;
@@ -272,6 +271,14 @@ public class SlotMachine : SlotMachineBase
 			SetIdle();
 		}
 		gameRunning = false;
+	}
+
+	bool ReelsFinished()
+	{
+		foreach (Reel reel in reels)
+			if (!reel.finished)
+				return false;
+		return true;
 	}
 
 	/// <summary>
