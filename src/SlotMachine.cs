@@ -200,8 +200,9 @@ public class SlotMachine : SlotMachineBase
 		}
 		Sounds.instance.Play(Sounds.eSounds.ReelSpin, true);
 		SetUI(free ? UIManager.UIManagerStates.FeatureSpinning : UIManager.UIManagerStates.Spinning);
-		while (!ReelsFinished())
-			yield return null;
+		foreach (Reel reel in reels)
+			while (!reel.finished)
+				yield return null;
 
 		state = SlotMachineState.Bell;
 		SetUI(free ? UIManager.UIManagerStates.FeatureBells : UIManager.UIManagerStates.Bells);
@@ -271,14 +272,6 @@ public class SlotMachine : SlotMachineBase
 			SetIdle();
 		}
 		gameRunning = false;
-	}
-
-	bool ReelsFinished()
-	{
-		foreach (Reel reel in reels)
-			if (!reel.finished)
-				return false;
-		return true;
 	}
 
 	/// <summary>
