@@ -310,6 +310,9 @@ public class Gamble : MonoBehaviour
         yield return new WaitForSeconds(1);
         LabelManager.OnGambleEnd();
 
+        if (PayTable.instance.isShown)
+            yield return PayTable.instance.HidePayTable();
+
         StartCoroutine(SlideOut());
     }
 
