@@ -6,7 +6,7 @@ using Xunit;
 /// </summary>
 public class GambleTests
 {
-	static Session WinAndGamble()
+	internal static Session WinAndGamble()
 	{
 		var game = new Session();
 		game.SetReels(0, 1, 6, 13, 1);

@@ -67,10 +67,8 @@ public class PayTableTests
 	[Fact]
 	public void APayTableOpenedAsAGambleIsLostClosesBeforeIdleComesBackWithStart()
 	{
-		using (var game = new Session())
+		using (var game = GambleTests.WinAndGamble())
 		{
-			game.SetReels(0, 1, 6, 13, 1);
-			game.Do("Start", "wait 3", "GambleRed", "wait 1");
 			game.Do(GambleTests.NextIsRed(game) ? "Black" : "Red", "wait 1", "Info", "wait 3");
 			Assert.Equal(UIManager.UIManagerStates.Idle, game.ui);
 			Assert.DoesNotContain("Pay table", game.screen);

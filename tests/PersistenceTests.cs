@@ -35,10 +35,8 @@ public class PersistenceTests
 	[Fact]
 	public void ARunningGambleAndARunningFeatureReopen()
 	{
-		using (var game = new Session())
+		using (var game = GambleTests.WinAndGamble())
 		{
-			game.SetReels(0, 1, 6, 13, 1);
-			game.Do("Start", "wait 3", "GambleRed", "wait 1");
 			var restored = Restart(game);
 			restored.Do("wait 2");
 			Assert.Equal(UIManager.UIManagerStates.GambleWaiting, restored.ui);
@@ -104,10 +102,8 @@ public class PersistenceTests
 	[Fact]
 	public void AFinishedGambleComesBackAsTheWinToTake()
 	{
-		using (var game = new Session())
+		using (var game = GambleTests.WinAndGamble())
 		{
-			game.SetReels(0, 1, 6, 13, 1);
-			game.Do("Start", "wait 3", "GambleRed", "wait 1");
 			for (int round = 1; round <= 5; round++)
 				game.Do(GambleTests.NextIsRed(game) ? "key R" : "key B", "wait 2");
 			game.Do("wait 1");
