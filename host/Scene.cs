@@ -96,7 +96,7 @@ public class Scene
 		list.AddRange(Frames(13, "Horus3Morph", "Horus2Morph", "Horus1MorphKey", "Horus1MorphScarab", "Horus1MorphBird", "Horus1MorphDog", "Horus1MorphEye"));
 		list.AddRange(Frames(13, "FlowerMorph", "KeyMorph", "ScarabMorph", "BirdMorph", "DogMorph"));
 		list.AddRange(Frames(10, "PyramidFeature"));
-		list.AddRange(Frames(5, "RedGlowAnim", "RedGlowWideAnim", "RedWideAnim"));
+		list.AddRange(Frames(5, "RedGlowAnim", "RedGlowWideAnim"));
 		return list;
 	}
 

@@ -93,7 +93,11 @@ public class ButtonManager : MonoBehaviour
         {
             //released
             if (pushedButton == btnCancel && PayTable.instance.isShown)
+            {
+                pushedButton.OnReleased();
+                pushedButton = null;
                 return;
+            }
 
             // A disabled Start still beeps when the bet exceeds the credits. The 0.005 margin
             // absorbs float rounding, so credits 1.00 with bet 1.00 gives about 0 and no beep.
@@ -103,7 +107,11 @@ public class ButtonManager : MonoBehaviour
 
 
             if (pushedButton.isDisabled)
+            {
+                pushedButton.OnReleased();
+                pushedButton = null;
                 return;
+            }
 
             // These buttons get no generic click sound here.
             if (pushedButton == btnInfo)

@@ -163,6 +163,8 @@ public class LineView : MonoBehaviour {
     internal void ShowLine()
     {
         this.gameObject.SetActive(true);
+        for (int i = 0; i < 4; i++)
+            if (lineFragmentsVertical[i] != null) lineFragmentsVertical[i].SetActive(false);
         for(int i = 0; i < 11; i++)
         {
             lineFragments[i].SetActive(true);

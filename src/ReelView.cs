@@ -123,7 +123,7 @@ public class ReelView : MonoBehaviour
                     bigRedFrame.SetActive(true);
                     bigRedFrame.
                     	GetComponent<SpriteAnimationManager>().
-                        Play("RedWideAnim", true);
+                        Play("RedGlowWideAnim", true);
                 }
                 else
                 {

@@ -80,14 +80,13 @@ public class SlotMachineView : SlotMachineViewBase
 	public override string GetAnimationName(int reelId, int slot)
 	{
 		Symbol symbol = slotMachine.GetSymbol(reelId, slot, false);
-		// Before CustomAnimation the plain name is returned even if the symbol would be null, so
-		// callers then get a null reference.
-		if (SlotMachine.instance.state < SlotMachineState.CustomAnimation)
-			return symbol.name;
-
 		// during missions
 		if (symbol == null)
 			return null;
+
+		// Before CustomAnimation the plain name is returned.
+		if (SlotMachine.instance.state < SlotMachineState.CustomAnimation)
+			return symbol.name;
 
 		string name = symbol.name;
 
@@ -97,7 +96,7 @@ public class SlotMachineView : SlotMachineViewBase
 		{
 			// Every behaviour runs and may rename the symbol; any one returning false stops the
 			// "Anim" suffix.
-			animate = animate && behaviour.OverrideSymbolAnimation(slotMachine, reelId, slot, symbol, ref name);
+			animate = behaviour.OverrideSymbolAnimation(slotMachine, reelId, slot, symbol, ref name) && animate;
 		}
 
 		// Only visible winning slots animate; the extra hidden slot never gets "Anim".

@@ -442,6 +442,7 @@ public class UIManager : MonoBehaviour {
 				updateButton(btn_Language, UIButtonStates.Disabled, false);
 				updateButton(btn_Start, UIButtonStates.Disabled, false);
 				updateButton(btn_Stop, UIButtonStates.Enabled, true);
+				updateButton(btn_TakeWin, UIButtonStates.Disabled, false);
 				updateButton(btn_Auto, UIButtonStates.Disabled, false);
 				updateButton(btn_StopAuto, StopAutoplayState, true);
 				updateButton(btn_Cancel, UIButtonStates.Disabled, false);

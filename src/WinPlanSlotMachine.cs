@@ -66,6 +66,7 @@ public class WinPlanSlotMachine : SlotMachineBase, IEOHFeatureGame
 		// the reels again.
 		StopAllCoroutines();
 		featureView.CleanUp();
+		ClearMatches();
 		winSequenceInProgress = false;
 		state = SlotMachineState.Normal;
 		view.automaticSymbolRefreshDisabled = false;

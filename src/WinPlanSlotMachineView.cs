@@ -58,16 +58,16 @@ public class WinPlanSlotMachineView : SlotMachineViewBase
 	{
 		Symbol symbol = model.GetSymbol(reelId, slot);
 
+		if (symbol == null)
+		{
+			return null;
+		}
+
 		// Below CustomAnimation (Normal, Spinning, Bell), the plain name is used and no handler
 		// runs.
 		if (WinPlanSlotMachine.instance.state < SlotMachineState.CustomAnimation)
 		{
 			return symbol.name;
-		}
-
-		if (symbol == null)
-		{
-			return null;
 		}
 		string name = symbol.name;
 
@@ -75,9 +75,8 @@ public class WinPlanSlotMachineView : SlotMachineViewBase
 
 		foreach (CustomSymbolBehaviour animationHandler in SlotMachineView.instance.customSymbolAnimations)
 		{
-			// Because of &&, once a handler returns false the later handlers no longer run or
-			// rename.
-			shouldPlayAnimation = shouldPlayAnimation && animationHandler.OverrideSymbolAnimation(model, reelId, slot, symbol, ref name);
+			// Every handler runs and may rename; any one returning false stops the "Anim" suffix.
+			shouldPlayAnimation = animationHandler.OverrideSymbolAnimation(model, reelId, slot, symbol, ref name) && shouldPlayAnimation;
 		}
 
 		if (WinPlanSlotMachine.instance.state >= SlotMachineState.WinSteps && slot < SlotMachine.instance.symbolProvider.visibleSymbolsOnReel && IsWinning(reelId, slot) && shouldPlayAnimation)

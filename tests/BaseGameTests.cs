@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -73,6 +74,20 @@ public class BaseGameTests
 			Assert.Equal(SlotMachineState.WinLineLoops, game.machine.state);
 			Assert.Contains("WinMeterValue: " + game.machine.totalWin.ToStringF2(), game.screen);
 			Assert.Contains("FrameLabel 0: 1.00", game.screen);
+		}
+	}
+
+	[Fact]
+	public void FiveOfAKindThroughAnExpandedWildKeepsTheWideGlowPlaying()
+	{
+		using (var game = new Session())
+		{
+			game.SetReels(0, 16, 6, 13, 1);
+			game.Do("Start", "wait 5");
+			Assert.Contains("reel 1 whole", game.screen);
+			SpriteAnimation glow = SlotMachineView.instance.reels[1].GetComponentsInChildren<SpriteAnimationManager>().Single(frame => frame.name == "Big Red frame").currentAnimation;
+			Assert.Equal("RedGlowWideAnim", glow.name);
+			Assert.True(glow.isPlaying);
 		}
 	}
 
