@@ -52,7 +52,7 @@ public class EOHHorusExpandView : CustomSymbolBehaviour
         var view = slotMachine.view;
 
         //spawn a horus with animation
-        GameObject horusSprite = Instantiate(SlotMachineView.instance.symbolViewPrefab) as GameObject;
+        GameObject horusSprite = Instantiate(SlotMachineView.instance.symbolViewPrefab);
         horusSprite.transform.parent = viewTransform;
         horusSprite.transform.localScale = new Vector3(1, 1, 1);
         if (view.OverrideSymbolLayer() != null)

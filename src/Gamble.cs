@@ -372,7 +372,7 @@ public class Gamble : MonoBehaviour
 
             if (historyCards[i] == null)
             {
-                GameObject obj = (GameObject)Instantiate(smallCard);
+                GameObject obj = Instantiate(smallCard);
                 obj.transform.parent = transform;
                 historyCards[i] = obj.GetComponent<SpriteAnimation>();
             }

@@ -38,14 +38,14 @@ public class LineView : MonoBehaviour {
         if (sym.expandsVertically)
         {
             //big frame
-            gameObject = Instantiate(frameBig) as GameObject;
+            gameObject = Instantiate(frameBig);
             gameObject.transform.parent = this.transform;
             gameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, 1, 0);
             graphicsPos = SlotMachineView.instance.GetSymbolPosition(reelId, 2, 0);
         }
         else
         {
-            gameObject = Instantiate(frame) as GameObject;
+            gameObject = Instantiate(frame);
             gameObject.transform.parent = this.transform;
             gameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, slot, 0) + new Vector3(0,1,0);
             graphicsPos = gameObject.transform.localPosition;
@@ -58,7 +58,7 @@ public class LineView : MonoBehaviour {
             graphicsPos += new Vector3(-60, 99, 0);
 
             //frame caption
-            graphics = Instantiate(frameCaption) as GameObject;
+            graphics = Instantiate(frameCaption);
             graphics.transform.parent = this.transform;
             graphics.transform.localPosition = graphicsPos;
             graphics.transform.localScale = new Vector3(1, 1, 1);

@@ -301,22 +301,22 @@ public class Reel : MonoBehaviour
         // A higher offset shows earlier symbols; slot i is one index before slot i-1, wrapped into
         // 0..count-1.
         int offset2 = -Mathf.FloorToInt(offset) - slotId;
-        int index = offset2 % (int)symbolCount;
+        int index = offset2 % symbolCount;
         if (index < 0)
-            index += (int)symbolCount;
+            index += symbolCount;
 
         return SlotMachine.instance.symbolProvider.SymbolOnReel(reelId, index);
     }
 
     public void CalculateNextOffset()
     {
-        nextOffset = UnityEngine.Random.Range(0, (int)symbolCount);
+        nextOffset = UnityEngine.Random.Range(0, symbolCount);
     }
 
     public void Randomize()
     {
-        offset = UnityEngine.Random.Range(0, (int)symbolCount);
-        nextOffset = UnityEngine.Random.Range(0, (int)symbolCount);
+        offset = UnityEngine.Random.Range(0, symbolCount);
+        nextOffset = UnityEngine.Random.Range(0, symbolCount);
     }
 
     public void Spin()
@@ -411,7 +411,7 @@ public class Reel : MonoBehaviour
 
     void NormalizeOffset(ref float offset)
     {
-        float count = (float)symbolCount;
+        float count = symbolCount;
         float w = offset / count;
         // Wraps into [0, count), e.g. count 20: -2 becomes 18, 45.5 becomes 5.5.
         offset = offset - Mathf.FloorToInt(w) * count;

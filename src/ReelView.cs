@@ -41,7 +41,7 @@ public class ReelView : MonoBehaviour
         Vector3 startPos = new Vector3(2, 2.5f, 0) * 174;
         for (int j = 0; j < visibleSymbols + 1; j++)
         {
-            GameObject anim = (GameObject)Instantiate(
+            GameObject anim = Instantiate(
                 SlotMachineView.instance.symbolViewPrefab);
             anim.name = "Symbol " + j;
             anim.transform.parent = this.transform;
@@ -58,7 +58,7 @@ public class ReelView : MonoBehaviour
             if (j < visibleSymbols)
             {
                 GameObject redFrame =
-                    (GameObject)Instantiate(
+                    Instantiate(
                         SlotMachineView.instance.symbolViewPrefab);
                 redFrame.GetComponent<SpriteAnimationManager>().Play("RedGlowAnim", false);
                 redFrame.name = "Red frame " + j;
@@ -79,7 +79,7 @@ public class ReelView : MonoBehaviour
             }
         }
 
-        GameObject wideRedFrame = (GameObject)
+        GameObject wideRedFrame =
             Instantiate(SlotMachineView.instance.symbolViewPrefab);
         wideRedFrame.GetComponent<SpriteAnimationManager>().Play("RedGlowWideAnim", false);
         wideRedFrame.name = "Big Red frame";
@@ -301,7 +301,7 @@ public class ReelView : MonoBehaviour
         // stay frozen.
         if (maxFreezeSlots >= 0 && maxFreezeSlots < 4)
         {
-            diffBeforeClearFrozen -= ((3 - maxFreezeSlots));
+            diffBeforeClearFrozen -= 3 - maxFreezeSlots;
         }
 
         for (int i = 0;

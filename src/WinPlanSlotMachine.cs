@@ -108,11 +108,11 @@ public class WinPlanSlotMachine : SlotMachineBase, IEOHFeatureGame
 
 			if (horusReel == 1)
 			{
-				reels[horusReel].DebugSetOffset((13 + Random.Range(-1, 2))); // Two wilds
+				reels[horusReel].DebugSetOffset(13 + Random.Range(-1, 2)); // Two wilds
 			}
 			else
 			{
-				reels[horusReel].DebugSetOffset((-3 + Random.Range(-1, 2))); // Two wilds
+				reels[horusReel].DebugSetOffset(-3 + Random.Range(-1, 2)); // Two wilds
 			}
 
 			foreach (Reel reel in reels)
@@ -172,7 +172,7 @@ public class WinPlanSlotMachine : SlotMachineBase, IEOHFeatureGame
 			// stage, up to 5. Refresh stays off so the view does not redraw over a morph.
 			for (var i = 0; i < 5; i++)
 			{
-				if (GetSymbol(i, 1) == (Symbol)EOHSymbol.horus && currentMorphStage < 5)
+				if (GetSymbol(i, 1) == EOHSymbol.horus && currentMorphStage < 5)
 				{
 					currentMorphStage += 1;
 					yield return instance.StartCoroutine(featureView.Morph(currentMorphStage, i));
