@@ -88,7 +88,7 @@ public class ReelSpinController
         // symbols.
         this.startOffset = targetOffset - padding.GetPadding(reel);
         this.currentOffset = this.startOffset;
-        currentSpeed = 25 / 870f;
+        currentSpeed = Constants.reelStartSpeed;
 
         offset = startOffset;
         state = SpinState.Normal;
@@ -157,52 +157,52 @@ public class ReelSpinController
         if (state == SpinState.TeaserSpeedUp)
         {
             currentOffset += currentSpeed;
-            currentSpeed *= 1.05f;
+            currentSpeed *= Constants.reelTeasingSpeedUpRate;
             // Speed is capped at 25/29 symbol per step; slowdown starts only within 10 symbols of
             // the target.
-            if (currentSpeed > (25f / 29))
+            if (currentSpeed > Constants.reelTeasingMaxSpeed)
             {
-                currentSpeed = (25f / 29);
-                if (diffUntilTargetOffset <= 10)
+                currentSpeed = Constants.reelTeasingMaxSpeed;
+                if (diffUntilTargetOffset <= Constants.reelStartSlowingSymbolCount)
                     state = SpinState.TeaserSlowDown;
             }
         }
         else if (state == SpinState.TeaserSlowDown)
         {
             currentOffset += currentSpeed;
-            currentSpeed /= 1.2f;
+            currentSpeed /= Constants.reelTeasingSlowDownRate;
 
             // Slowdown keeps at least 10/29 symbol per step, so the reel always reaches the
             // target.
-            if (currentSpeed < (10 / 29f))
-                currentSpeed = (10 / 29f);
+            if (currentSpeed < Constants.reelTeasingMinSpeed)
+                currentSpeed = Constants.reelTeasingMinSpeed;
         }
         else if (state == SpinState.Normal)
         {
             currentOffset += currentSpeed;
-            currentSpeed *= 1.54f;
-            if (currentSpeed > 20f / 29f)
-                currentSpeed = 20f / 29f;
+            currentSpeed *= Constants.reelSpeedUpRate;
+            if (currentSpeed > Constants.reelMaxSpeed)
+                currentSpeed = Constants.reelMaxSpeed;
         }
         else if (state == SpinState.BouncingDown)
         {
             currentOffset += currentSpeed;
-            currentSpeed /= 1.2f;
-            if (currentSpeed < 1f / 87)
-                currentSpeed = 1f / 87;
+            currentSpeed /= Constants.reelBounceDownSlowDownRate;
+            if (currentSpeed < Constants.reelMinimumBounceDownSpeed)
+                currentSpeed = Constants.reelMinimumBounceDownSpeed;
 
             // The stop sound fires 0.1 symbol before the deepest overshoot point, target + 35/87.
-            if (currentOffset > targetOffset + 35f / 87f - 0.1f && !stopSoundPlayed)
+            if (currentOffset > targetOffset + Constants.reelSymbolSlidePassed - 0.1f && !stopSoundPlayed)
             {
                 reel.ReelWillStop();
                 stopSoundPlayed = true;
             }
 
-            if (currentOffset > targetOffset + 35f / 87f)
+            if (currentOffset > targetOffset + Constants.reelSymbolSlidePassed)
             {
-                currentOffset = targetOffset + 35f / 87f;
+                currentOffset = targetOffset + Constants.reelSymbolSlidePassed;
                 state = SpinState.BouncingUp;
-                currentSpeed = 2f / 29f;
+                currentSpeed = Constants.reelBounceUpSpeed;
 
                 if (reel.reelId == 4)
                     Sounds.instance.StopRandomReel();
@@ -211,7 +211,7 @@ public class ReelSpinController
         else if (state == SpinState.BouncingUp)
         {
             currentOffset -= currentSpeed;
-            currentSpeed /= 1.1f;
+            currentSpeed /= Constants.reelBounceUpSlowDownRate;
             if (currentOffset < targetOffset)
             {
                 spinTime = Time.time - startTime;
@@ -232,7 +232,7 @@ public class ReelSpinController
             {
                 currentOffset = targetOffset;
                 state = SpinState.BouncingDown;
-                currentSpeed = 12.5f / 87f;
+                currentSpeed = Constants.reelBounceDownSpeed;
             }
         }
 

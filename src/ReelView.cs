@@ -37,8 +37,7 @@ public class ReelView : MonoBehaviour
         symbolSpriteRenderers = new SpriteRenderer[visibleSymbols + 1];
         redFrames = new GameObject[visibleSymbols];
 
-        // 174 is the symbol pitch used throughout GetSymbolPosition.
-        Vector3 startPos = new Vector3(2, 2.5f, 0) * 174;
+        Vector3 startPos = new Vector3(2, 2.5f, 0) * Constants.symbolSize;
         for (int j = 0; j < visibleSymbols + 1; j++)
         {
             GameObject anim = Instantiate(

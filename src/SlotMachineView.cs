@@ -58,7 +58,7 @@ public class SlotMachineView : SlotMachineViewBase
 	public override Vector3 GetSymbolPosition(int reelId, int symbolSlot, float offset)
 	{
 		int visibleSymbols = SlotMachine.instance.symbolProvider.visibleSymbolsOnReel;
-		return new Vector3(53 + (reelId) * 174 + (reelId) * 12 + 87, -(100 + ((visibleSymbols - symbolSlot + offset) - 0.5f) * 174));
+		return new Vector3(Constants.symbolScreenLeftPadding + reelId * Constants.symbolSize + reelId * Constants.symbolInternalPadding + Constants.symbolSize / 2, -(Constants.symbolScreenTopPadding + ((visibleSymbols - symbolSlot + offset) - 0.5f) * Constants.symbolSize));
 	}
 
 	public void ShowRedGlow()
