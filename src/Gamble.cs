@@ -8,7 +8,7 @@ using UnityEngine;
 public class Gamble : MonoBehaviour
 {
     const float slideInSpeed = 2000f;
-    const float slidededOutPosX = 1200f;
+    const float slidOutPosX = 1200f;
     [HideInInspector]
     public Sprite black_up;
     [HideInInspector]
@@ -177,7 +177,7 @@ public class Gamble : MonoBehaviour
 
         // At 2000 units/s the 1200-unit slide lasts about 0.6 s whatever the frame rate; the final
         // assignment snaps to exactly 0.
-        float posX = slidededOutPosX;
+        float posX = slidOutPosX;
         while (posX > 0)
         {
             transform.localPosition = new Vector3(posX, 0, 0);
@@ -201,14 +201,14 @@ public class Gamble : MonoBehaviour
         Sounds.instance.Play(Sounds.eSounds.GambleStart);
 
         float posX = 0;
-        while (posX < slidededOutPosX)
+        while (posX < slidOutPosX)
         {
             transform.localPosition = new Vector3(posX, 0, 0);
             yield return null;
             posX = posX + Time.deltaTime * slideInSpeed;
         }
 
-        transform.localPosition = new Vector3(slidededOutPosX, 0, 0);
+        transform.localPosition = new Vector3(slidOutPosX, 0, 0);
         // FinalWin passes true so it can deactivate the object itself after the slide and before
         // paying out.
         if (!dontDeactivateObject)

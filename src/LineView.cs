@@ -11,7 +11,7 @@ public class LineView : MonoBehaviour {
     private List<GameObject> objects = new List<GameObject>();
     /// <summary>
     /// Rows are picked by lineId (row 1 for ids above 6, else row 0) and columns by vertical
-    /// fragment index; values are slots passed to GetSymbolForMatch.
+    /// fragment index; values are reels passed to GetSymbolForMatch.
     /// </summary>
     private int[,] horusVariations = new int[,] { { 1, 1, 3, 3 },{2,2,2,2} };
 
@@ -29,7 +29,7 @@ public class LineView : MonoBehaviour {
     public void ShowFrame(int reelId, int slot, float win = -1f)
     {
         var sym = SlotMachine.instance.GetSymbol(reelId, slot, false);
-        GameObject gameObject = null;
+        GameObject frameObject = null;
         GameObject graphics = null;
         Vector3 graphicsPos;
 
@@ -38,17 +38,17 @@ public class LineView : MonoBehaviour {
         if (sym.expandsVertically)
         {
             //big frame
-            gameObject = Instantiate(frameBig);
-            gameObject.transform.parent = this.transform;
-            gameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, 1, 0);
+            frameObject = Instantiate(frameBig);
+            frameObject.transform.parent = this.transform;
+            frameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, 1, 0);
             graphicsPos = SlotMachineView.instance.GetSymbolPosition(reelId, 2, 0);
         }
         else
         {
-            gameObject = Instantiate(frame);
-            gameObject.transform.parent = this.transform;
-            gameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, slot, 0) + new Vector3(0,1,0);
-            graphicsPos = gameObject.transform.localPosition;
+            frameObject = Instantiate(frame);
+            frameObject.transform.parent = this.transform;
+            frameObject.transform.localPosition = SlotMachineView.instance.GetSymbolPosition(reelId, slot, 0) + new Vector3(0,1,0);
+            graphicsPos = frameObject.transform.localPosition;
         }
 
         if (SlotMachine.instance.state != SlotMachineState.WinSteps && //the slot machine is not stepping through wins
@@ -80,8 +80,8 @@ public class LineView : MonoBehaviour {
             objects.Add(graphics);
         }
 
-        gameObject.transform.localScale = new Vector3(1, 1, 1);
-        objects.Add(gameObject);
+        frameObject.transform.localScale = new Vector3(1, 1, 1);
+        objects.Add(frameObject);
     }
 
     public void ShowMatchLine(Match match)
@@ -129,8 +129,8 @@ public class LineView : MonoBehaviour {
                     {
                         int v = match.line.lineId > 6 ? 1 : 0;
 
-                        int slot = horusVariations[v, j];
-                        var sym = SlotMachine.instance.GetSymbolForMatch(slot, 1);
+                        int reelId = horusVariations[v, j];
+                        var sym = SlotMachine.instance.GetSymbolForMatch(reelId, 1);
 
                         // An expanded symbol covers the column, so the straight join is replaced
                         // by its vertical piece.

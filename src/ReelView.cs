@@ -206,7 +206,7 @@ public class ReelView : MonoBehaviour
         symbolSpriteRenderers[slot].color = new Color(bnw, bnw, bnw, 1);
     }
 
-    public void LerpSymbolDarkness(int slot, float darkness, float ammount)
+    public void LerpSymbolDarkness(int slot, float darkness, float amount)
     {
         var spriteRend = symbolSpriteRenderers[slot];
         // Inverts the SetSymbolDarkness formula from the red channel, so it assumes the color was
@@ -214,15 +214,15 @@ public class ReelView : MonoBehaviour
         float beginDarkness = (1 - spriteRend.color.r) * 2;
 
         float newDarkness;
-        // Moves darkness toward the target by at most ammount per call and never past it.
+        // Moves darkness toward the target by at most amount per call and never past it.
         if (darkness > beginDarkness) // if we are going to lower brightness
         {
-            newDarkness = beginDarkness + ammount;
+            newDarkness = beginDarkness + amount;
             if (newDarkness > darkness) newDarkness = darkness; // clamp
         }
         else // if we are going to heigher brightness
         {
-            newDarkness = beginDarkness - ammount;
+            newDarkness = beginDarkness - amount;
             if (newDarkness < darkness) newDarkness = darkness; // clamp
         }
 

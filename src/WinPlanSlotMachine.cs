@@ -165,7 +165,7 @@ public class WinPlanSlotMachine : SlotMachineBase, IEOHFeatureGame
 
 			state = SlotMachineState.FeatureCustom;
 
-			bool morpheActivated = false;
+			bool morphActivated = false;
 
 			WinPlanSlotMachineView.instance.automaticSymbolRefreshDisabled = true;
 			// Only the middle slot of each reel is checked, in reel order. Each hit advances one
@@ -176,11 +176,11 @@ public class WinPlanSlotMachine : SlotMachineBase, IEOHFeatureGame
 				{
 					currentMorphStage += 1;
 					yield return instance.StartCoroutine(featureView.Morph(currentMorphStage, i));
-					morpheActivated = true;
+					morphActivated = true;
 				}
 			}
 
-			if (morpheActivated)
+			if (morphActivated)
 			{
 				yield return instance.StartCoroutine(featureView.UndoDarkness());
 			}

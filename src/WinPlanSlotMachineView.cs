@@ -48,10 +48,10 @@ public class WinPlanSlotMachineView : SlotMachineViewBase
 
 	public override Vector3 GetSymbolPosition(int reelId, int symbolSlot, float offset)
 	{
-		int invisibleSymbols = SlotMachine.instance.symbolProvider.visibleSymbolsOnReel;
+		int visibleSymbols = SlotMachine.instance.symbolProvider.visibleSymbolsOnReel;
 		// Returns the centre of a slot. With three visible slots, reel 0, slot 0 and offset 0
 		// gives x 53 + 87 = 140 and y -100 - 2.5 * 174 = -535.
-		return new Vector3(Constants.symbolScreenLeftPadding + Constants.symbolSize * reelId + reelId * padding + Constants.symbolSize / 2.0f, -Constants.symbolScreenTopPadding - (invisibleSymbols - symbolSlot + offset - 0.5f) * Constants.symbolSize, 0);
+		return new Vector3(Constants.symbolScreenLeftPadding + Constants.symbolSize * reelId + reelId * padding + Constants.symbolSize / 2.0f, -Constants.symbolScreenTopPadding - (visibleSymbols - symbolSlot + offset - 0.5f) * Constants.symbolSize, 0);
 	}
 
 	public override string GetAnimationName(int reelId, int slot)
