@@ -152,7 +152,7 @@ public class EOHFeatureView : MonoBehaviour
             if (timer >= nextMorphTime)
             {
                 int currentMorph = Mathf.FloorToInt(nextMorphTime / lightBeamLength);
-                nextMorphTime += (1) * lightBeamLength;
+                nextMorphTime += lightBeamLength;
                 morphs[currentMorph].Play();
             }
             CheckMorphStage(morphs, morphId);

@@ -342,7 +342,7 @@ public class Gamble : MonoBehaviour
 
                 yield return null;
 
-                offset = offset + Time.deltaTime * 1;
+                offset = offset + Time.deltaTime;
             }
             offset = 0;
             RefreshHistory();

@@ -34,14 +34,12 @@ public static class Persistence
             SlotMachine.instance.GetFeatureGame().LoadState();
             Gamble.instance.LoadState();
 
-            bool spinFlag = false;
             if (PlayerPrefs.GetInt("pP") == 10)
             {
                 // Restores the pending spin after the reels and gamble have loaded.
                 SlotMachine.instance.Spin();
-                spinFlag = true;
+                lastSpinOnLoad = true;
             }
-            lastSpinOnLoad = spinFlag;
 
             return true;
         }

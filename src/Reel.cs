@@ -300,8 +300,7 @@ public class Reel : MonoBehaviour
     {
         // A higher offset shows earlier symbols; slot i is one index before slot i-1, wrapped into
         // 0..count-1.
-        int offset2 = -Mathf.FloorToInt(offset) - slotId;
-        int index = offset2 % symbolCount;
+        int index = (-Mathf.FloorToInt(offset) - slotId) % symbolCount;
         if (index < 0)
             index += symbolCount;
 
@@ -412,9 +411,8 @@ public class Reel : MonoBehaviour
     void NormalizeOffset(ref float offset)
     {
         float count = symbolCount;
-        float w = offset / count;
         // Wraps into [0, count), e.g. count 20: -2 becomes 18, 45.5 becomes 5.5.
-        offset = offset - Mathf.FloorToInt(w) * count;
+        offset = offset - Mathf.FloorToInt(offset / count) * count;
     }
 
     internal void Reset()

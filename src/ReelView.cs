@@ -251,9 +251,9 @@ public class ReelView : MonoBehaviour
             // Clicks are taken only between slot 0 and slot 2 of reel 0's layout; others are
             // ignored.
             if (mousePos.y >
-                slotMachineView.GetSymbolPosition(0, 1 + 1, -0.5f).y ||
+                slotMachineView.GetSymbolPosition(0, 2, -0.5f).y ||
                 mousePos.y <
-                slotMachineView.GetSymbolPosition(0, 1 - 1, 0.5f)
+                slotMachineView.GetSymbolPosition(0, 0, 0.5f)
                                .y)
             {
                 return;
@@ -261,7 +261,7 @@ public class ReelView : MonoBehaviour
             RaycastHit2D rc = Physics2D.Raycast(mousePos, Vector2.zero);
             // Checks the first four symbols only; a click below slot 1 moves the reel by +1,
             // otherwise by -1.
-            for (int i = 0; i < 1 * 2 + 2; i++)
+            for (int i = 0; i < 4; i++)
             {
                 if (rc.collider != null && rc.collider.gameObject == symbols[i])
                 {
